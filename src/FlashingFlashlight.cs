@@ -1,0 +1,65 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using Valve.VR;
+
+/// <summary>
+/// Right-hand torch that flickers between two colours and plays a sound while held.
+/// </summary>
+public class FlashingFlashlight : MonoBehaviour
+{
+
+    public SteamVR_Action_Boolean flashlightpress;
+    public GameObject fLight;
+    public AudioSource audioSource;
+    public float flickerSpeed;
+
+    void Awake()
+    {
+        fLight.SetActive(false);
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (flashlightpress.GetStateDown(SteamVR_Input_Sources.RightHand))
+        {
+            fLight.SetActive(true);
+            audioSource.Play();
+            // Every press starts another coroutine, and none is stopped on release, so loops
+            // accumulate.
+            StartCoroutine(flickeringLight());
+
+        }
+
+        if (flashlightpress.GetStateUp(SteamVR_Input_Sources.RightHand))
+        {
+            fLight.SetActive(false);
+            // Pause rather than Stop, so the next press resumes the clip.
+            audioSource.Pause();
+        }
+
+        
+
+        
+        
+    }
+    public IEnumerator flickeringLight()
+    {
+        while (true)
+        {
+            // Fetched each cycle so the light is looked up after every wait.
+            Light l = fLight.GetComponent<Light>();
+
+            // Alternates blue and red, each held for flickerSpeed seconds.
+            l.color = new Color(0, 0, 1, 1);
+
+            yield return new WaitForSeconds(flickerSpeed);
+
+            l.color = new Color(1, 0, 0, 1);
+
+            yield return new WaitForSeconds(flickerSpeed);
+        }
+    }
+}
