@@ -27,8 +27,6 @@ public class FlashingFlashlight : MonoBehaviour
         {
             fLight.SetActive(true);
             audioSource.Play();
-            // Every press starts another coroutine, and none is stopped on release, so loops
-            // accumulate.
             StartCoroutine(flickeringLight());
 
         }
@@ -36,6 +34,7 @@ public class FlashingFlashlight : MonoBehaviour
         if (flashlightpress.GetStateUp(SteamVR_Input_Sources.RightHand))
         {
             fLight.SetActive(false);
+            StopAllCoroutines();
             // Pause rather than Stop, so the next press resumes the clip.
             audioSource.Pause();
         }

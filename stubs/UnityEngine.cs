@@ -153,6 +153,8 @@ public class MonoBehaviour : Behaviour
             Engine.routines.Add((this, routine, Time.now + ((WaitForSeconds)routine.Current).seconds));
     }
 
+    public void StopAllCoroutines() => Engine.routines.RemoveAll(r => r.owner == this);
+
     internal void Call(string method, params object[] args) =>
         GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
             ?.Invoke(this, BindingFlags.DoNotWrapExceptions, null, args, null);

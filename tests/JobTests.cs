@@ -160,8 +160,8 @@ public class JobTests
         Frames(2);
         Assert.Equal(new Color(1, 0, 0, 1), light.color);
         torch.flashlightpress.SetState(RightHand, false);
-        Frames(1);
-        Assert.False(torch.fLight.activeSelf || torch.audioSource.isPlaying);
+        Frames(2);
+        Assert.Equal((false, false, new Color(1, 0, 0, 1)), (torch.fLight.activeSelf, torch.audioSource.isPlaying, light.color));
     }
 
     [Fact]
