@@ -16,7 +16,7 @@ public class Instantiation : MonoBehaviour
         if(fire.GetStateDown(SteamVR_Input_Sources.LeftHand))
         {
             // Spawns at the point's pose and pushes along its forward axis.
-            GameObject prefabInstNeg = Instantiate(projectile, pointForInstantiation.transform.position, pointForInstantiation.transform.rotation) as GameObject;
+            GameObject prefabInstNeg = Instantiate(projectile, pointForInstantiation.transform.position, pointForInstantiation.transform.rotation);
             prefabInstNeg.GetComponent<Rigidbody>().AddForce(prefabInstNeg.transform.forward * speed);
         }
     }

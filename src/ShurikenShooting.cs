@@ -17,7 +17,7 @@ public class ShurikenShooting : MonoBehaviour
         // One projectile per right-hand press, launched along the spawn point's forward axis.
         if (fire.GetStateDown(SteamVR_Input_Sources.RightHand))
         {
-            GameObject prefabInstNeg = Instantiate(projectile, pointForInstantiation.transform.position, pointForInstantiation.transform.rotation) as GameObject;
+            GameObject prefabInstNeg = Instantiate(projectile, pointForInstantiation.transform.position, pointForInstantiation.transform.rotation);
             prefabInstNeg.GetComponent<Rigidbody>().AddForce(prefabInstNeg.transform.forward * speed);
         }
     }
