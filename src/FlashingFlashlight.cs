@@ -52,11 +52,11 @@ public class FlashingFlashlight : MonoBehaviour
             Light l = fLight.GetComponent<Light>();
 
             // Alternates blue and red, each held for flickerSpeed seconds.
-            l.color = new Color(0, 0, 1, 1);
+            l.color = Color.blue;
 
             yield return new WaitForSeconds(flickerSpeed);
 
-            l.color = new Color(1, 0, 0, 1);
+            l.color = Color.red;
 
             yield return new WaitForSeconds(flickerSpeed);
         }

@@ -254,6 +254,9 @@ public struct Color
 
     public Color(float r, float g, float b, float a) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
 
+    public static Color blue => new(0, 0, 1, 1);
+    public static Color red => new(1, 0, 0, 1);
+
     public override string ToString() => $"RGBA({r}, {g}, {b}, {a})";
 }
 

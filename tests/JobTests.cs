@@ -156,12 +156,12 @@ public class JobTests
         Assert.False(torch.fLight.activeSelf);
         torch.flashlightpress.SetState(RightHand, true);
         Frames(1);
-        Assert.Equal((true, true, new Color(0, 0, 1, 1)), (torch.fLight.activeSelf, torch.audioSource.isPlaying, light.color));
+        Assert.Equal((true, true, Color.blue), (torch.fLight.activeSelf, torch.audioSource.isPlaying, light.color));
         Frames(2);
-        Assert.Equal(new Color(1, 0, 0, 1), light.color);
+        Assert.Equal(Color.red, light.color);
         torch.flashlightpress.SetState(RightHand, false);
         Frames(2);
-        Assert.Equal((false, false, new Color(1, 0, 0, 1)), (torch.fLight.activeSelf, torch.audioSource.isPlaying, light.color));
+        Assert.Equal((false, false, Color.red), (torch.fLight.activeSelf, torch.audioSource.isPlaying, light.color));
     }
 
     [Fact]
