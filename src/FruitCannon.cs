@@ -23,8 +23,8 @@ public class FruitCannon : MonoBehaviour
             // Integer Range excludes the maximum, so only indices 0 to 6 are chosen; fruit_arr
             // needs at least seven entries.
             int random_fruit_select = Random.Range(0, 7);
-            GameObject prefabInstNeg = Instantiate(fruit_arr[random_fruit_select], pointForInstantiation.transform.position, pointForInstantiation.transform.rotation);
-            prefabInstNeg.GetComponent<Rigidbody>().AddForce(prefabInstNeg.transform.forward * speed);
+            GameObject prefabInstance = Instantiate(fruit_arr[random_fruit_select], pointForInstantiation.transform.position, pointForInstantiation.transform.rotation);
+            prefabInstance.GetComponent<Rigidbody>().AddForce(prefabInstance.transform.forward * speed);
             // Sets wait for firerate seconds, giving one fruit per second.
             StartCoroutine(rateoffire());
         }

@@ -16,8 +16,8 @@ public class Instantiation : MonoBehaviour
         if(fire.GetStateDown(SteamVR_Input_Sources.LeftHand))
         {
             // Spawns at the point's pose and pushes along its forward axis.
-            GameObject prefabInstNeg = Instantiate(projectile, pointForInstantiation.transform.position, pointForInstantiation.transform.rotation);
-            prefabInstNeg.GetComponent<Rigidbody>().AddForce(prefabInstNeg.transform.forward * speed);
+            GameObject prefabInstance = Instantiate(projectile, pointForInstantiation.transform.position, pointForInstantiation.transform.rotation);
+            prefabInstance.GetComponent<Rigidbody>().AddForce(prefabInstance.transform.forward * speed);
         }
     }
 }

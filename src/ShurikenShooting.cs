@@ -17,8 +17,8 @@ public class ShurikenShooting : MonoBehaviour
         // One projectile per right-hand press, launched along the spawn point's forward axis.
         if (fire.GetStateDown(SteamVR_Input_Sources.RightHand))
         {
-            GameObject prefabInstNeg = Instantiate(projectile, pointForInstantiation.transform.position, pointForInstantiation.transform.rotation);
-            prefabInstNeg.GetComponent<Rigidbody>().AddForce(prefabInstNeg.transform.forward * speed);
+            GameObject prefabInstance = Instantiate(projectile, pointForInstantiation.transform.position, pointForInstantiation.transform.rotation);
+            prefabInstance.GetComponent<Rigidbody>().AddForce(prefabInstance.transform.forward * speed);
         }
     }
 }
