@@ -7,7 +7,7 @@ using Valve.VR.InteractionSystem;
 using Xunit;
 using static Valve.VR.SteamVR_Input_Sources;
 
-// One test a job of shared/JOBS.md, run through the stand-in host, then the rules the jobs rest on.
+// One test for each thing the scripts do, run through the stand-in host, then the rules they rest on.
 public class JobTests
 {
     int ran;
